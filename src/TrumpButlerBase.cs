@@ -49,7 +49,7 @@ namespace TrumpButler
             mls.LogInfo("TrumpButler is awake");       
             
             // Patching runs even if LoadAssets failed, because LoadAssets only logs its errors.
-            Harmony.CreateAndPatchAll(Assembly.GetExecutingAssembly());
+            harmony.PatchAll(Assembly.GetExecutingAssembly());
         }
 
         private static void LoadAssets()
