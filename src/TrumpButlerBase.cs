@@ -48,8 +48,8 @@ namespace TrumpButler
 
             mls.LogInfo("TrumpButler is awake");       
             
-            // Patching runs even if LoadAssets failed, because LoadAssets only logs its errors.
-            harmony.PatchAll(Assembly.GetExecutingAssembly());
+            // Patching is skipped if LoadAssets left the prefab null, so the butler stays as it is.
+            if (TrumpPrefab != null) harmony.PatchAll(Assembly.GetExecutingAssembly());
         }
 
         private static void LoadAssets()

@@ -23,14 +23,14 @@ public class JobTests
     }
 
     [Fact]
-    public void MissingBundleIsLoggedAndPatchingStillRuns()
+    public void MissingBundleIsLoggedAndButlerLeftAsIs()
     {
         var dir = Directory.CreateTempSubdirectory().FullName;
         foreach (var file in Directory.GetFiles(AppContext.BaseDirectory).Where(f => Path.GetFileName(f) != "trumpbundle"))
             File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
         var lines = Run(["spawn"], dir);
         Assert.Contains($"[Error: RalriTra.TrumpButler] AssetBundle failed to load -- Could not find file '{dir}/trumpbundle'.", lines);
-        Assert.Contains("[Info: RalriTra.TrumpButler] Trump Instantiated", lines);
+        Assert.DoesNotContain("[Info: RalriTra.TrumpButler] Trump Instantiated", lines);
         Directory.Delete(dir, true);
     }
 
