@@ -119,10 +119,10 @@ namespace TrumpButler.Patches
             prevPosition = this.transform.position;
 
             // IsDead makes the death handling run only once.
-            if (ButlerAI.isEnemyDead && !IsDead) KillGoku();
+            if (ButlerAI.isEnemyDead && !IsDead) KillTrump();
          }
 
-        private void KillGoku()
+        private void KillTrump()
         {
             Animator.SetBool("isAngry", false);
             Animator.SetBool("isDead", true);
